@@ -826,6 +826,15 @@ public class GameData : MonoBehaviour
     }
 
     /// <summary>
+    /// そのステージを遊んだ記録(クリアデータ)があるかどうか
+    /// </summary>
+    public bool IsExistExtraPlay(int no)
+    {
+        int st;
+        return savedata.clearStageDic.TryGetValue(no.ToString(), out st) && 0 < st;
+    }
+
+    /// <summary>
     /// クリアしたステージ数
     /// </summary>
     /// <returns></returns>

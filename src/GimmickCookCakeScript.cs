@@ -1,14 +1,9 @@
 using UnityEngine;
-using TUIOsharp;
-using TUIOsharp.DataProcessors;
-using TUIOsharp.Entities;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using System;
 using UniRx;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using UTJ.FB.InverseKinematicsCCDIK;
 
 /// <summary>
 /// Two burners. Tapping an unlit burner spends one fuel and lights it. Tapping a lit burner

@@ -1,14 +1,9 @@
 using UnityEngine;
-using TUIOsharp;
-using TUIOsharp.DataProcessors;
-using TUIOsharp.Entities;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using UnityEngine.EventSystems;
 using UniRx;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using UTJ.FB.InverseKinematicsCCDIK;
 
 
 /// <summary>

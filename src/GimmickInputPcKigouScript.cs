@@ -1,10 +1,6 @@
 using UnityEngine;
-using TUIOsharp;
-using TUIOsharp.DataProcessors;
-using TUIOsharp.Entities;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using UnityEngine.EventSystems;
 using UniRx;
 using UnityEngine.SceneManagement;
 using DG.Tweening;

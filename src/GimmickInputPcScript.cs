@@ -1,9 +1,5 @@
 using UnityEngine;
-using TUIOsharp;
-using TUIOsharp.DataProcessors;
-using TUIOsharp.Entities;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using System;
 using UniRx;
 using UnityEngine.SceneManagement;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using DG.Tweening;
 using UniRx;
-using Kayac;
 
 /// <summary>
 /// Rack puzzle: each numbered bottle toggles between in and out, and the event fires once every

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UniRx;
-using Kayac;
 
 /// <summary>
 /// Microwave: the door toggles open and closed, and power starts the event only with the door

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UniRx;
-using Kayac;
 
 /// <summary>
 /// Sink puzzle: the sponge is soaked at the bucket and wrung out at the sink, and three loads clear

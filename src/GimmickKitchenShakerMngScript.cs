@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UniRx;
-using Kayac;
 
 /// <summary>
 /// Shows the juice in the shared kitchen view until the shaker drink flag is set.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UniRx;
-using Kayac;
 
 /// <summary>
 /// Shaker states: 0 adds honey, 1 waits for a shake, 2 is shaken and ready for a tap, 3 is

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using DG.Tweening;
 using UniRx;
-using Kayac;
 
 /// <summary>
 /// Metronome: the needle swings and stops on tap, and stopping within 3 degrees of upright solves

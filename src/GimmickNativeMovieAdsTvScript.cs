@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UniRx;
-using Kayac;
 
 /// <summary>
 /// Shows a native video ad on the TV while this object exists.

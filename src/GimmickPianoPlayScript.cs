@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using DG.Tweening;
 using UniRx;
-using Kayac;
 using UnityEngine.UI;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UniRx;
-using Kayac;
 
 /// <summary>
 /// Plays a note sequence while the layer is shown, stopped by the animation calling FinishAnim.

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using UniRx;
-using UniRx.Triggers;
 
 public class ReviewScript : MonoBehaviour
 {

@@ -136,7 +136,7 @@ public class SoundManager : MonoBehaviour {
     /// SEを流す
     /// </summary>
     /// <param name="seData">再生したいSEの名前。</param>
-    public void PlaySE (string seName, float vol) {
+    public void PlaySE (string seName, float vol = 1f) {
         // Volume is set even when the clip name is unknown and nothing plays.
         seAudioSource.volume = vol;
         if (!audioClips.ContainsKey (seName)) {

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts an empty engine with its own save folder, records the output lines, and boots the first
+/// scene as the example does.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly List<string> Output = new List<string>();
+	protected readonly string Dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Host.Reset();
+		Directory.CreateDirectory(Dir);
+		Application.persistentDataPath = Path.Combine(Dir, "save");
+		Resources.Roots.RemoveAll(r => r.StartsWith(Path.GetTempPath()));
+		Resources.ClearCache();
+		Host.Output = Output.Add;
+	}
+
+	public void Dispose()
+	{
+		Host.Reset();
+		Host.Output = Console.WriteLine;
+		Resources.Roots.RemoveAll(r => r.StartsWith(Path.GetTempPath()));
+		Resources.ClearCache();
+		Directory.Delete(Dir, true);
+	}
+
+	/// <summary>The first scene's objects (GameData, SoundManager, services).</summary>
+	protected void Boot() { Scene.Boot(); }
+
+	/// <summary>Loads a scene with its argument, as the game does, and runs its first frames.</summary>
+	protected void Load(string scene, string param)
+	{
+		GlobalObject.LoadLevelWithString(scene, param);
+		Host.Step();
+		Host.Step();
+	}
+
+	/// <summary>Starts the program again on the same save: every object goes, the first scene comes back.</summary>
+	protected void Restart()
+	{
+		Host.Reset();
+		Boot();
+	}
+
+	protected static GameObject Find(string path) { return GameObject.Find(path) ?? throw new Exception("no active object " + path); }
+
+	protected bool Tap(string path) { return Host.Tap(Find(path)); }
+
+	protected bool Printed(string line) { return Output.Any(l => l.Contains(line)); }
+
+	/// <summary>
+	/// Adds event rows that only a scene would name (a gimmick's Inspector eventName) to a copy of the game's
+	/// tables in a Resources folder of this test's own. Call before Boot.
+	/// </summary>
+	protected void AddEvents(object[] names, object[] rows)
+	{
+		string root = Path.Combine(Dir, "Resources");
+		Directory.CreateDirectory(Path.Combine(root, "Xml", "Data"));
+		Append(root, "EventNameData", names);
+		Append(root, "EventData", rows);
+		Resources.Roots.Insert(0, root);
+		Resources.ClearCache();
+	}
+
+	static void Append(string root, string table, object[] rows)
+	{
+		string target = Path.Combine(root, "Xml", "Data", table + ".json");
+		string source = File.Exists(target) ? target : Path.Combine(AppContext.BaseDirectory, "Resources", "Xml", "Data", table + ".json");
+		JsonNode data = JsonNode.Parse(File.ReadAllText(source));
+		foreach (object row in rows) data["list"].AsArray().Add(JsonSerializer.SerializeToNode(row));
+		File.WriteAllText(target, data.ToJsonString());
+	}
+}
