@@ -76,6 +76,37 @@ public abstract class GameTest : IDisposable
 		Resources.ClearCache();
 	}
 
+	/// <summary>An Inspector event that gives an item, so that a test sees that a gimmick's result ran.</summary>
+	protected void AddItemEvent(string eventName, string item)
+	{
+		AddEvents(new object[] { new { name = eventName } }, new object[] { new { name = eventName, no = 1, kind = "GET_ITEM", content = item } });
+	}
+
+	/// <summary>Boots and opens a stage as the player does, through the Game scene the example builds.</summary>
+	protected void Stage(int stageNo)
+	{
+		Boot();
+		GameData.Instance.SceneString = "SCENE_HOLE_NO_" + stageNo;
+		Load(define.SceneNameGame, stageNo.ToString());
+	}
+
+	/// <summary>A scene object under the EventCanvas, where a stage's gimmicks sit.</summary>
+	protected static GameObject Make(string name, Transform parent, params Type[] components)
+	{
+		return Scene.Make(name, parent ?? Find("EventCanvas").transform, components);
+	}
+
+	/// <summary>A button wired to a handler, as the scene's Inspector wires it.</summary>
+	protected static GameObject Button(string name, Transform parent, Action onClick)
+	{
+		return Scene.Button(name, parent ?? Find("EventCanvas").transform, onClick);
+	}
+
+	/// <summary>Sets a serialized field, as the Inspector does.</summary>
+	protected static void Set(Component c, string field, object value) { Scene.Set(c, field, value); }
+
+	protected static bool Has(string item) { return GameData.Instance.GetHasItem(item); }
+
 	static void Append(string root, string table, object[] rows)
 	{
 		string target = Path.Combine(root, "Xml", "Data", table + ".json");
