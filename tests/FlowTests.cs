@@ -25,4 +25,36 @@ public class FlowTests : GameTest
 		Assert.Equal("stage_num_1", Find("UICanvas/Header/StageNo/Num/1").GetComponent<Image>().sprite.name);
 		Assert.True(Printed("[sound] 2 on roomAudioSource"));
 	}
+
+	[Fact]
+	public void ClearedStageOpensTheNextAndBackFromFifteenOpensPageTwo()
+	{
+		Boot();
+		GameData.Instance.SetClearStage("1", 1);
+		GameData.Instance.SetClearStage("2", 2);
+		Load(define.SceneNameSelect, "1");
+		Assert.True(Printed("[ads] interstitial video"));
+		Assert.True(Find("UICanvas/StageList/2/Best").activeSelf);
+		Tap("UICanvas/StageList/3");
+		Host.Run(0.6f);
+		Assert.Equal("3", GlobalObject.getInstance().StringParam);
+		Assert.Equal("stage_num_3", Find("UICanvas/Header/StageNo/Num/1").GetComponent<Image>().sprite.name);
+		Assert.Equal("SCENE_HOLE_NO_3", GameData.Instance.SceneString);
+
+		Load(define.SceneNameGame, "15");
+		Tap("UICanvas/Header/Back");
+		Tap("UICanvas/BackSelectPop/Yes");
+		Host.Run(1.1f);
+		Assert.Equal("Select", SceneManager.GetActiveScene().name);
+		Assert.Equal("2", GlobalObject.getInstance().StringParam);
+		Assert.Equal("stage_num_5", Find("UICanvas/StageList/5/Num/1").GetComponent<Image>().sprite.name);
+		Assert.True(Find("UICanvas/Pager/Left").GetComponent<Button>().interactable);
+		Assert.Equal(3, GlobalObject.getInstance().pDispCount);
+
+		Tap("UICanvas/Pager/Left");
+		Assert.Equal("stage_bg_1", Find("UICanvas/Background").GetComponent<Image>().sprite.name);
+		Tap("UICanvas/Title");
+		Host.Run(0.6f);
+		Assert.Equal("Top", SceneManager.GetActiveScene().name);
+	}
 }
