@@ -17,14 +17,15 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	protected readonly List<string> Output = new List<string>();
-	protected readonly string Dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	static readonly string TestRoot = Path.Combine(Path.GetTempPath(), "game-test-");
+	protected readonly string Dir = TestRoot + Guid.NewGuid().ToString("N");
 
 	protected GameTest()
 	{
 		Host.Reset();
 		Directory.CreateDirectory(Dir);
 		Application.persistentDataPath = Path.Combine(Dir, "save");
-		Resources.Roots.RemoveAll(r => r.StartsWith(Path.GetTempPath()));
+		Resources.Roots.RemoveAll(r => r.StartsWith(TestRoot));
 		Resources.ClearCache();
 		Host.Output = Output.Add;
 	}
@@ -33,7 +34,7 @@ public abstract class GameTest : IDisposable
 	{
 		Host.Reset();
 		Host.Output = Console.WriteLine;
-		Resources.Roots.RemoveAll(r => r.StartsWith(Path.GetTempPath()));
+		Resources.Roots.RemoveAll(r => r.StartsWith(TestRoot));
 		Resources.ClearCache();
 		Directory.Delete(Dir, true);
 	}
