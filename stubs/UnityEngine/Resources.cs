@@ -29,7 +29,13 @@ namespace UnityEngine
 		}
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load(string path) { return Load(path, typeof(GameObject)); }
+		/// <summary>Untyped: a table loads as the ScriptableObject type its file is named after (its asset's type), else a prefab.</summary>
+		public static Object Load(string path) { return Load(path, TableType(Path.GetFileName(path)) ?? typeof(GameObject)); }
+		static Type TableType(string name)
+		{
+			return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name))
+				.FirstOrDefault(t => t != null && typeof(ScriptableObject).IsAssignableFrom(t));
+		}
 		static Object Load(string path, Type type)
 		{
 			string key = type.Name + ":" + path;
