@@ -42,7 +42,10 @@ static class Program
 					Input.acceleration = a;
 					Host.Step();
 					break;
-				case "drag": Drag(words.Skip(1).Select(float.Parse).ToArray()); break;
+				case "drag":
+					float[] p = words.Skip(1).Select(float.Parse).ToArray();
+					Scene.Drag(new Vector3(p[0], p[1], 0), new Vector3(p[2], p[3], 0));
+					break;
 				case "show":
 					foreach (string canvas in new[] { "UICanvas", "EventCanvas", "SpecialCanvas" })
 						if (GameObject.Find(canvas) != null) Show(GameObject.Find(canvas).transform, 0);
@@ -50,19 +53,6 @@ static class Program
 				default: Console.WriteLine("commands: tap <path>, wait <s>, shake, drag <x0> <y0> <x1> <y1>, show"); break;
 			}
 		}
-	}
-
-	static void Drag(float[] p)
-	{
-		const int steps = 20;
-		for (int i = 0; i <= steps; i++)
-		{
-			Input.mousePosition = new Vector3(p[0] + (p[2] - p[0]) * i / steps, p[1] + (p[3] - p[1]) * i / steps, 0);
-			Input.SetPressed(true);
-			Host.Step();
-		}
-		Input.SetPressed(false);
-		Host.Step();
 	}
 
 	static void Show(Transform t, int depth)
@@ -89,6 +79,19 @@ public static class Scene
 		if (parent != null) go.transform.SetParent(parent, false);
 		foreach (Type c in components) go.AddComponent(c);
 		return go;
+	}
+
+	/// <summary>A pointer drag: pressed at from, moved in 20 frames to to, held there two frames, released.</summary>
+	public static void Drag(Vector3 from, Vector3 to)
+	{
+		for (int i = 0; i <= 22; i++)
+		{
+			Input.mousePosition = from + (to - from) * (Math.Min(i, 20) / 20f);
+			Input.SetPressed(true);
+			Host.Step();
+		}
+		Input.SetPressed(false);
+		Host.Step();
 	}
 
 	/// <summary>Sets a serialized field, as the Inspector does.</summary>

@@ -112,6 +112,10 @@ public abstract class GameTest : IDisposable
 		return Scene.Button(name, parent ?? Find("EventCanvas").transform, onClick);
 	}
 
+	protected static void Drag(Vector3 from, Vector3 to) { Scene.Drag(from, to); }
+
+	protected static Vector3 V(float x, float y) { return new Vector3(x, y, 0); }
+
 	/// <summary>Sets a serialized field, as the Inspector does.</summary>
 	protected static void Set(Component c, string field, object value) { Scene.Set(c, field, value); }
 

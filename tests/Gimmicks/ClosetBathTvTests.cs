@@ -76,20 +76,6 @@ public class ClosetBathTvTests : GameTest
 
 	static string Sprite(string path) { return At(path).GetComponent<Image>().sprite.name; }
 
-	static Vector3 V(float x, float y) { return new Vector3(x, y, 0); }
-
-	/// <summary>A pointer drag: pressed at from, moved in steps to to, held there, released.</summary>
-	static void Drag(Vector3 from, Vector3 to)
-	{
-		for (int i = 0; i <= 22; i++)
-		{
-			Input.mousePosition = from + (to - from) * (Math.Min(i, 20) / 20f);
-			Input.SetPressed(true);
-			Host.Step();
-		}
-		Input.SetPressed(false);
-		Host.Step();
-	}
 
 	// ---- Closet ----
 

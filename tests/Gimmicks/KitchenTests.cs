@@ -465,19 +465,6 @@ public class KitchenTests : GameTest
 		Assert.True(script == null);
 	}
 
-	/// <summary>A press at x0, a move across to x1 over 20 frames, and the release.</summary>
-	static void Drag(float x0, float x1, float y)
-	{
-		for (int i = 0; i <= 20; i++)
-		{
-			Input.mousePosition = new Vector3(x0 + (x1 - x0) * i / 20, y, 0);
-			Input.SetPressed(true);
-			Host.Step();
-		}
-		Input.SetPressed(false);
-		Host.Step();
-	}
-
 	[Fact]
 	public void FridgeBallSlidRightPast290WithTheMagnetUnlocks()
 	{
@@ -491,19 +478,19 @@ public class KitchenTests : GameTest
 		ball.transform.localPosition = new Vector3(100, -200, 0);
 		Host.Step();
 
-		Drag(100, 420, -200); // no magnet selected
+		Drag(V(100, -200), V(420, -200)); // no magnet selected
 		Assert.Equal(100f, ball.transform.localPosition.x);
 		Use("item_magnet");
 		ball.OnDown(); // the EventTrigger's pointer down
 		Assert.Equal(-120f, ball.transform.localPosition.y);
-		Drag(100, 250, -200);
+		Drag(V(100, -200), V(250, -200));
 		ball.OnUp();
 		Assert.Equal(-200f, ball.transform.localPosition.y);
 		Assert.InRange(ball.transform.localPosition.x, 200f, 290f);
 		Assert.False(Has("item_bar"));
 
 		float x = ball.transform.localPosition.x;
-		Drag(x, x + 200, -200);
+		Drag(V(x, -200), V(x + 200, -200));
 		Assert.True(ball.transform.localPosition.x > 290f);
 		Assert.True(Has("item_bar"));
 		Assert.True(Printed("[sound] 127") && Printed("[sound] 119"));

@@ -624,18 +624,6 @@ public class RoomTests : GameTest
 		Assert.True(Has(Reward));
 	}
 
-	void Drag(float y0, float y1)
-	{
-		for (int i = 0; i <= 20; i++)
-		{
-			Input.mousePosition = new Vector3(0, y0 + (y1 - y0) * i / 20, 0);
-			Input.SetPressed(true);
-			Host.Step();
-		}
-		Input.SetPressed(false);
-		Host.Step();
-	}
-
 	[Fact]
 	public void RobotSlidesDownAndStopsPastItsLimit()
 	{
@@ -645,9 +633,9 @@ public class RoomTests : GameTest
 		robot.AddComponent<GimmickSwipeRobotScript>();
 		Host.Step();
 
-		Drag(0, 200); // above its start: the drag ends, the robot stays
+		Drag(V(0, 0), V(0, 200)); // above its start: the drag ends, the robot stays
 		Assert.Equal(0f, robot.transform.localPosition.y);
-		Drag(0, -400);
+		Drag(V(0, 0), V(0, -400));
 		Assert.InRange(robot.transform.localPosition.y, -360f, -321f);
 	}
 
