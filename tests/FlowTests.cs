@@ -27,6 +27,19 @@ public class FlowTests : GameTest
 	}
 
 	[Fact]
+	public void StageStartHidesTheEventCanvasDebugViews()
+	{
+		Boot();
+		GlobalObject.LoadLevelWithString(define.SceneNameGame, "4");
+		Host.Step();
+		GameObject view = Make("DebugView", null);
+		Set(Find("EventCanvas").GetComponent<DebugDeleteGameObject>(), "_debugObjects", new[] { view });
+		Host.Step();
+		Assert.False(view.activeSelf);
+		Assert.True(Printed("[analytics] scene STAGE_4"));
+	}
+
+	[Fact]
 	public void ClearedStageOpensTheNextAndBackFromFifteenOpensPageTwo()
 	{
 		Boot();

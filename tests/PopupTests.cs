@@ -28,6 +28,9 @@ public class PopupTests : GameTest
 		Tap("UICanvas/Header/Config");
 		Assert.False(Printed("[sound]"));
 		Assert.Equal("config_se_off", Sprite("UICanvas/ConfigPop/SeBtn"));
+		Tap("UICanvas/ConfigPop/TopBtn");
+		Host.Run(1.05f);
+		Assert.Equal("Top", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]

@@ -72,7 +72,6 @@ namespace UnityEngine
 				}
 			if (best == null) return false;
 			hitInfo.collider = best;
-			hitInfo.point = new Vector3(ray.origin.x, ray.origin.y, best.transform.position.z);
 			return true;
 		}
 		static IEnumerable<BoxCollider> Colliders(Transform t)

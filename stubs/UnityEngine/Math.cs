@@ -83,7 +83,5 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 }

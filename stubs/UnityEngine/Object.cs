@@ -51,7 +51,6 @@ namespace UnityEngine
 		internal bool keepOnLoad;
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool inScene)
 		{
@@ -148,7 +147,6 @@ namespace UnityEngine
 			get { Vector3 e = localRotation.eulerAngles; return new Vector3(Mathf.Repeat(e.x, 360), Mathf.Repeat(e.y, 360), Mathf.Repeat(e.z, 360)); }
 			set { localRotation = Quaternion.Euler(value); }
 		}
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 		public Vector3 forward { get { return Vector3.forward; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }

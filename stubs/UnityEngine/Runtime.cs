@@ -30,7 +30,6 @@ namespace UnityEngine
 		public static void SetPressed(bool down) { pressed = down; }
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && pressed; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && pressed && !wasPressed; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !pressed && wasPressed; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
@@ -48,7 +47,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Print("[log] " + message); }
-		public static void LogWarning(object message) { Host.Print("[warning] " + message); }
 		public static void LogError(object message) { Host.Print("[error] " + message); }
 	}
 
