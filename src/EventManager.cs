@@ -219,8 +219,12 @@ public class EventManager : MonoBehaviour
 
 	private void DisplayText(string textKey)
 	{
+		string text = GameData.Instance.GetTextEventContext(textKey);
+		if (text.Length == 0) {
+			return;
+		}
 		GameObject textObj = new GameObject("EventText");
-		textObj.AddComponent<Text>().text = GameData.Instance.GetTextEventContext(textKey);
+		textObj.AddComponent<Text>().text = text;
 		textObj.transform.SetParent(GameObject.Find("SpecialCanvas").transform, false);
 		Observable.Timer(TimeSpan.FromSeconds(define.DisplayTextSec)).Subscribe(_ => Destroy(textObj));
 	}
