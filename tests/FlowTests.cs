@@ -18,9 +18,15 @@ public class FlowTests : GameTest
 		Assert.True(Find("UICanvas/StageList/1").GetComponent<Button>().enabled);
 		Assert.False(Find("UICanvas/StageList/2").GetComponent<Button>().enabled);
 
+		Tap("UICanvas/Tutorial");
+		Assert.True(GameData.Instance.GetEventFlg("FLG_TUTORIAL_4"));
+		Tap("UICanvas/PREFAB_TUTORIAL_4/CloseBtn");
+		Assert.Null(GameObject.Find("UICanvas/PREFAB_TUTORIAL_4"));
+
 		Tap("UICanvas/StageList/1");
 		Host.Run(0.6f);
 		Assert.Equal("Game", SceneManager.GetActiveScene().name);
+		Assert.True(GameData.Instance.GetEventFlg("FLG_TUTORIAL_4"));
 		Assert.Equal(1, Find("Manager").GetComponent<StageMainManager>().stageNo);
 		Assert.Equal("stage_num_1", Find("UICanvas/Header/StageNo/Num/1").GetComponent<Image>().sprite.name);
 		Assert.True(Printed("[sound] 2 on roomAudioSource"));
