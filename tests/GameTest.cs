@@ -119,6 +119,21 @@ public abstract class GameTest : IDisposable
 	/// <summary>Sets a serialized field, as the Inspector does.</summary>
 	protected static void Set(Component c, string field, object value) { Scene.Set(c, field, value); }
 
+	/// <summary>An object that the scene holds hidden until a script shows it.</summary>
+	protected static GameObject Hidden(string name, Transform parent, params Type[] components)
+	{
+		GameObject go = Make(name, parent, components);
+		go.SetActive(false);
+		return go;
+	}
+
+	/// <summary>The player owns the item and picks it in the footer.</summary>
+	protected static void Hold(string item)
+	{
+		GameData.Instance.SetItemFlg(item);
+		GameData.Instance.SetItem = item;
+	}
+
 	protected static bool Has(string item) { return GameData.Instance.GetHasItem(item); }
 
 	static void Append(string root, string table, object[] rows)

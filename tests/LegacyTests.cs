@@ -11,7 +11,6 @@ public class LegacyTests : GameTest
 {
 	static GameData G { get { return GameData.Instance; } }
 	static GameObject Root(string name, params Type[] c) { return Scene.Make(name, null, c); }
-	static void Hold(string item) { G.SetItemFlg(item); G.SetItem = item; }
 	static string TextOf(string path) { return Find(path).GetComponent<Text>().text; }
 	static bool On(string path) { return GameObject.Find(path) != null; }
 	static bool Flg(string flg) { return G.GetEventFlg(flg); }

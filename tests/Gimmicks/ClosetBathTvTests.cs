@@ -48,22 +48,9 @@ public class ClosetBathTvTests : GameTest
 		return list;
 	}
 
-	static GameObject Hidden(string name, Transform parent, params Type[] components)
-	{
-		GameObject go = Make(name, parent, components);
-		go.SetActive(false);
-		return go;
-	}
-
 	static void Three(Component c, string kind, GameObject[] objs)
 	{
 		Set(c, "_left" + kind, objs[0]); Set(c, "_center" + kind, objs[1]); Set(c, "_right" + kind, objs[2]);
-	}
-
-	static void Hold(string item)
-	{
-		GameData.Instance.SetItemFlg(item);
-		GameData.Instance.SetItem = item;
 	}
 
 	/// <summary>Taps EventCanvas/path, times over.</summary>

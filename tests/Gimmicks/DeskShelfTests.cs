@@ -36,7 +36,6 @@ public class DeskShelfTests : GameTest
 	}
 
 	/// <summary>Owns the item and selects it in the footer.</summary>
-	static void Hold(string item) { GameData.Instance.SetItemFlg(item); GameData.Instance.SetItem = item; }
 
 	/// <summary>Buttons "BTN_1".."BTN_n" wired to onTap(0..n-1), each with a child of the given component.</summary>
 	static void Digits(Transform parent, int n, Action<int> onTap, string child, Type type)

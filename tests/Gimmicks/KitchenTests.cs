@@ -45,20 +45,6 @@ public class KitchenTests : GameTest
 		return script;
 	}
 
-	static GameObject Hidden(string name, Transform parent, params System.Type[] components)
-	{
-		GameObject go = Make(name, parent, components);
-		go.SetActive(false);
-		return go;
-	}
-
-	/// <summary>The player picks the item in the footer.</summary>
-	static void Use(string item)
-	{
-		GameData.Instance.SetItemFlg(item);
-		GameData.Instance.SetItem = item;
-	}
-
 	/// <summary>Taps an object under the EventCanvas, a number of times.</summary>
 	void Press(string path, int times = 1) { for (int t = 0; t < times; t++) Tap("EventCanvas/" + path); }
 
@@ -91,7 +77,7 @@ public class KitchenTests : GameTest
 
 		Press("Kitchen/Shaker"); // no honey selected
 		Assert.Null(SpriteOf("Kitchen/Shaker/Juice"));
-		Use("item_honey");
+		Hold("item_honey");
 		Press("Kitchen/Shaker", 3);
 		Assert.Equal("kitchen_shaker_up_drink_04", SpriteOf("Kitchen/Shaker/Juice"));
 		Assert.True(GameData.Instance.GetEventFlg("FLG_STAGE27_USE_HONEY_THREE_TIMES"));
@@ -141,7 +127,7 @@ public class KitchenTests : GameTest
 		Press("Sink/Faucet");
 		Assert.True(Shown("Sink/FaucetWater"));
 		Assert.True(Printed("[sound] 148"));
-		Use("item_sponge");
+		Hold("item_sponge");
 		Press("Sink/Water");
 		Press("Sink/Stain");
 		Press("Sink/Stain"); // the sponge is dry again: no rub
@@ -177,7 +163,7 @@ public class KitchenTests : GameTest
 
 		Press("Bucket/Oke"); // no sponge selected
 		Assert.Equal(0, script.tapCnt);
-		Use("item_sponge");
+		Hold("item_sponge");
 		Press("Bucket/Oke");
 		Press("Bucket/Oke"); // still wet: ignored
 		Assert.Equal(1, script.tapCnt);
@@ -236,7 +222,7 @@ public class KitchenTests : GameTest
 
 		Press("Box/Neji/1"); // no driver selected
 		Assert.True(Shown("Box/Neji/1"));
-		Use("item_driver");
+		Hold("item_driver");
 		for (int i = 1; i <= 3; i++) Tap("EventCanvas/Box/Neji/" + i);
 		Assert.False(Shown("Box/Neji/3"));
 		Assert.False(Has("item_bar"));
@@ -353,7 +339,7 @@ public class KitchenTests : GameTest
 
 		Press("Cake/Fire/2"); // no lighter selected
 		Assert.Equal(0f, Find("EventCanvas/Cake/Fire/2").GetComponent<Image>().color.a);
-		Use("item_lighter");
+		Hold("item_lighter");
 		Press("Cake/Fire/2");
 		Press("Cake/Fire/4");
 		Assert.Equal(1f, Find("EventCanvas/Cake/Fire/4").GetComponent<Image>().color.a);
@@ -480,7 +466,7 @@ public class KitchenTests : GameTest
 
 		Drag(V(100, -200), V(420, -200)); // no magnet selected
 		Assert.Equal(100f, ball.transform.localPosition.x);
-		Use("item_magnet");
+		Hold("item_magnet");
 		ball.OnDown(); // the EventTrigger's pointer down
 		Assert.Equal(-120f, ball.transform.localPosition.y);
 		Drag(V(100, -200), V(250, -200));

@@ -60,13 +60,6 @@ public class RoomTests : GameTest
 
 	static string SpriteOf(string path) { return On(path).GetComponent<Image>().sprite?.name; }
 
-	static GameObject Hidden(string name, Transform parent, params Type[] components)
-	{
-		GameObject go = Make(name, parent, components);
-		go.SetActive(false);
-		return go;
-	}
-
 	[Fact]
 	public void WindowDropsTheLighterOnTheSecondShake()
 	{
