@@ -62,8 +62,7 @@ namespace UniRx
 				if (next < 0) return;
 				Action action = queue[next].action;
 				queue.RemoveAt(next);
-				try { action(); }
-				catch (Exception e) { Host.Print("[exception] " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+				Host.Guard(action);
 			}
 		}
 	}

@@ -315,7 +315,8 @@ namespace UnityEngine
 			if (m != null) Guard(() => m.Invoke(b, null));
 		}
 
-		internal static void Guard(Action a)
+		/// <summary>Runs a call from the player loop: an exception is printed and the frame goes on, as Unity does.</summary>
+		public static void Guard(Action a)
 		{
 			try { a(); }
 			catch (Exception e)

@@ -30,12 +30,7 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		/// <summary>Untyped: a table loads as the ScriptableObject type its file is named after (its asset's type), else a prefab.</summary>
-		public static Object Load(string path) { return Load(path, TableType(Path.GetFileName(path)) ?? typeof(GameObject)); }
-		static Type TableType(string name)
-		{
-			return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name))
-				.FirstOrDefault(t => t != null && typeof(ScriptableObject).IsAssignableFrom(t));
-		}
+		public static Object Load(string path) { return Load(path, Prefab.TypeNamed(Path.GetFileName(path), typeof(ScriptableObject)) ?? typeof(GameObject)); }
 		static Object Load(string path, Type type)
 		{
 			string key = type.Name + ":" + path;
@@ -211,14 +206,15 @@ namespace UnityEngine
 			return JsonSerializer.Deserialize(v.GetRawText(), t);
 		}
 
-		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
-		internal static Type FindType(string name)
+		static readonly Dictionary<(string, Type), Type> types = new Dictionary<(string, Type), Type>();
+		/// <summary>The loaded type of that name (simple or full) that derives from baseType, or null.</summary>
+		internal static Type TypeNamed(string name, Type baseType)
 		{
-			if (types.TryGetValue(name, out Type t)) return t;
+			if (types.TryGetValue((name, baseType), out Type t)) return t;
 			t = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException) { return new Type[0]; } })
-				.FirstOrDefault(x => typeof(Component).IsAssignableFrom(x) && (x.Name == name || x.FullName == name))
-				?? throw new Exception("no component type " + name);
-			return types[name] = t;
+				.FirstOrDefault(x => baseType.IsAssignableFrom(x) && (x.Name == name || x.FullName == name));
+			return types[(name, baseType)] = t;
 		}
+		static Type FindType(string name) { return TypeNamed(name, typeof(Component)) ?? throw new Exception("no component type " + name); }
 	}
 }
