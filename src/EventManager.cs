@@ -31,7 +31,8 @@ public class EventManager : MonoBehaviour
 
 		effects = new Dictionary<string, Action<EventData.Param>> {
 			{ define.EVE_GET_ITEM, r => {
-				GameData.Instance.SetItemFlg(r.content);
+				if (r.content.StartsWith("file")) GameData.Instance.SetArchiveGet(r.content);
+				else GameData.Instance.SetItemFlg(r.content);
 				SoundManager.Instance.PlaySE(define.SoundGetItem, 1f);
 				DisplayFooter();
 			} },

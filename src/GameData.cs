@@ -335,6 +335,14 @@ public class GameData : MonoBehaviour
     }
 
     /// <summary>
+    /// 今のシーンのステージ番号
+    /// </summary>
+    public int GetSceneNo()
+    {
+        return sceneDataDic[savedata.scene].no;
+    }
+
+    /// <summary>
     /// 今持っているアイテムの辞書を取得
     /// </summary>
     /// <returns></returns>

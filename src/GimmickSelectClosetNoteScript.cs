@@ -65,11 +65,11 @@ public class GimmickSelectClosetNoteScript : MonoBehaviour {
 		int setTagNo = 0;
 		SoundManager.Instance.PlaySE( define.SoundMenuCommon, 1.0f);
 		
-		// Values bounce. Going up, the value after 7 is 6 and the direction turns down. Going
+		// Values bounce. Going up, the value after 8 is 7 and the direction turns down. Going
 		// down, the value after 1 is 2 and the direction turns up.
 		if( directMap[setIdx].Equals("up" )){
-			if( inputOrder[setIdx] == 7 ){
-				setTagNo = 6;
+			if( inputOrder[setIdx] == 8 ){
+				setTagNo = 7;
 				directMap[setIdx] ="down";
 			} else {
 				setTagNo =inputOrder[setIdx] + 1 ;

@@ -10,9 +10,11 @@ public class StageMainManager : MonoBehaviour
     private void Start ()
     {
         string args = GlobalObject.getInstance ().StringParam;
-        // The scene argument must be the numeric stage number; otherwise int.Parse throws before
-        // any setup runs.
-        stageNo = int.Parse (args);
+        // A scene option instead of a stage number ("top", "newgame", "" from the debug menu) opens
+        // the stage of the current scene.
+        if (!int.TryParse (args, out stageNo)) {
+            stageNo = GameData.Instance.GetSceneNo ();
+        }
 
         GameObject.Find ("UICanvas").GetComponent<UIManager> ().DisplayStageNo (stageNo);
 

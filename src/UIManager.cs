@@ -51,6 +51,7 @@ public class UIManager : MonoBehaviour {
         // The popups opened later are put at this sibling index, so they draw under the header and
         // the elements after it.
         displayIndex = transform.FindChild("Header").GetSiblingIndex();
+        SetSaveBtn();
     }
 
     /// <summary>

@@ -30,13 +30,7 @@ public abstract class GameTest : IDisposable
 		Host.Output = Output.Add;
 	}
 
-	/// <summary>A script's message threw the exception of that type, as its code does; the check at the end then passes.</summary>
-	protected bool Threw(string type)
-	{
-		return Output.RemoveAll(l => l.StartsWith("[exception] " + type)) > 0;
-	}
-
-	/// <summary>No script threw and every sound played had its clip, unless the test said so.</summary>
+	/// <summary>No script threw and every sound played had its clip.</summary>
 	public void Dispose()
 	{
 		string fault = Output.FirstOrDefault(l => l.StartsWith("[exception]") || l.Contains("という名前のSEがありません"));

@@ -217,27 +217,28 @@ public class LegacyTests : GameTest
 		Host.Step();
 	}
 
-	/// <summary>The legacy title scene: Manager (TitleManager, EventManager), EventCanvas, UICanvas, PanoramaView/InSphere.</summary>
-	TitleManager Title()
+	static int StageNo { get { return Find("Manager").GetComponent<StageMainManager>().stageNo; } }
+
+	/// <summary>The older title on the Game scene's Manager beside its EventManager, over PanoramaView/InSphere, opened with "top" on a save at that stage.</summary>
+	TitleManager Title(int stage = 1)
 	{
 		Boot();
-		G.SetItemFlg("item_bar");
-		GameObject manager = Root("Manager");
-		GameObject bg = Scene.Make("EventBackground", Root("EventCanvas").transform, typeof(Image));
-		Set(manager.AddComponent<EventManager>(), "_eventBackground", bg);
-		var title = manager.AddComponent<TitleManager>();
-		Root("UICanvas");
-		Scene.Make("InSphere", Root("PanoramaView").transform, typeof(InSphareManager), typeof(Image));
-		GlobalObject.getInstance().StringParam = "top";
+		G.SceneString = "SCENE_HOLE_NO_" + stage;
+		GlobalObject.LoadLevelWithString(define.SceneNameGame, define.SceneOptTop);
 		Host.Step();
+		var title = Find("Manager").AddComponent<TitleManager>();
+		Scene.Make("InSphere", Root("PanoramaView").transform, typeof(InSphareManager), typeof(Image));
+		Host.Step();
+		G.SetItemFlg("item_bar");
 		Assert.True(On("UICanvas/TitlePrefab") && On("UICanvas/PREFAB_LONG_FADE_IN") && !G.CanTouchFlg);
+		Assert.Equal(stage, StageNo);
 		return title;
 	}
 
 	[Fact]
-	public void TitleNewGameResetsTheDataThenGameFailsOnTheNewgameArgument()
+	public void TitleNewGameResetsTheDataAndOpensStageOne()
 	{
-		Title();
+		Title(5);
 		G.AddFreeMagatama(3);
 		for (int i = 0; i < 2; i++)
 		{
@@ -252,8 +253,9 @@ public class LegacyTests : GameTest
 		Assert.True(On("UICanvas/FADE_OUT"));
 		Host.Run(2.1f);
 		Assert.Equal("Game", SceneManager.GetActiveScene().name);
-		// StageMainManager.Start: int.Parse("newgame") throws before its setup (no game BGM)
-		Assert.True(Threw("FormatException") && !Printed("[sound] 2 on roomAudioSource"));
+		Host.Step();
+		Assert.Equal(1, StageNo);
+		Assert.Equal("stage_num_1", Find("UICanvas/Header/StageNo/Num/1").GetComponent<Image>().sprite.name);
 	}
 
 	[Fact]
@@ -269,7 +271,7 @@ public class LegacyTests : GameTest
 		G.SceneString = "SCENE_HOLE_NO_1";
 		G.DeleteItemFlg("item_bar");
 		G.AddFreeMagatama(4);
-		Find("EventCanvas/EventBackground").SetActive(true);
+		Find("EventCanvas").transform.FindChild("EventBackground").gameObject.SetActive(true);
 		Tap("UICanvas/Load");
 		Assert.False(On("UICanvas/TitlePrefab"));
 		Assert.True(G.CanTouchFlg && G.CanPushUIFlg);
@@ -280,7 +282,7 @@ public class LegacyTests : GameTest
 	}
 
 	[Fact]
-	public void TitleContinueWaitsTwoAndAHalfSecondsAndShopOpensHintPop()
+	public void TitleContinueWaitsTwoAndAHalfSecondsAndShopListsTheStagesHints()
 	{
 		var title = Title();
 		Button("Continue", Find("UICanvas").transform, title.StartContinue);
@@ -296,9 +298,8 @@ public class LegacyTests : GameTest
 		Button("Shop", pop.transform, pop.OnShop);
 		Tap("UICanvas/NotPurchasePop/Shop");
 		Assert.False(On("UICanvas/NotPurchasePop"));
-		Assert.True(On("UICanvas/HintPop"));
-		// HintScript.Start reads the stage from a StageMainManager, which the title's Manager lacks
-		Assert.True(Threw("NullReferenceException"));
+		Assert.True(Find("UICanvas/HintPop/HintList/Hint3").activeSelf);
+		Assert.Equal(GameData.Instance.GetHintDic().Values.Count(h => h.stage == "1"), Find("UICanvas/HintPop/HintList").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 	}
 
 	[Fact]
@@ -505,15 +506,16 @@ public class LegacyTests : GameTest
 		Near(Vector3.zero, t.position);
 	}
 
-	[Fact]
-	public void DebugMenuListsTheScenesAndEditsClearsFlagsAndReview()
+	/// <summary>The debug menu on Top: its buttons and its list prefab, a Button that calls DBGList.OnButton, with a Text.</summary>
+	void DebugMenu()
 	{
-		Boot();
+		Load(define.SceneNameTop, "");
 		var dbg = Root("DBG").AddComponent<DBGScript>();
 		GameObject scroll = Scene.Make("Scroll", dbg.transform);
 		Scene.Make("Content", Scene.Make("Viewport", scroll.transform).transform);
 		scroll.SetActive(false);
-		GameObject row = Root("Row", typeof(DBGList));
+		GameObject row = Root("Row", typeof(Image), typeof(Button), typeof(DBGList));
+		row.GetComponent<Button>().onClick.persistent.Add(new UnityEngine.Events.UnityEvent.Persistent { target = row.GetComponent<DBGList>(), method = typeof(DBGList).GetMethod("OnButton") });
 		Scene.Make("Label", row.transform, typeof(Text));
 		Set(dbg, "prefab", (RectTransform)row.transform);
 		Set(dbg, "scroll", scroll);
@@ -521,8 +523,14 @@ public class LegacyTests : GameTest
 		foreach (var (name, act) in new (string, Action)[] { ("SetList", dbg.SetList), ("Up", dbg.StageUp), ("Down", dbg.StageDown),
 			("Best", dbg.CompleteBestClear), ("Tutorial", dbg.RemoveTutorialFlg), ("Review", dbg.ReviewOff) })
 			Button(name, dbg.transform, act);
-
 		Tap("DBG/SetList");
+	}
+
+	[Fact]
+	public void DebugMenuListsTheScenesAndEditsClearsFlagsAndReview()
+	{
+		Boot();
+		DebugMenu();
 		Transform content = Find("DBG/Scroll/Viewport/Content").transform;
 		Assert.Equal(32, content.childCount);
 		Assert.Equal("SCENE_HOLE_NO_1", content.GetChild(0).GetComponent<DBGList>().key);
@@ -547,23 +555,18 @@ public class LegacyTests : GameTest
 	}
 
 	[Fact]
-	public void DebugListButtonAppliesItsRowThenGameFailsOnTheEmptyArgument()
+	public void DebugListOpensTheStageOfItsRowWithTheRowApplied()
 	{
 		Boot();
-		G.SetItemFlg("item_bar");
-		GameObject btn = Button("SCENE_HOLE_NO_27", Root("Content").transform, () => { });
-		var list = btn.AddComponent<DBGList>();
-		list.key = "SCENE_HOLE_NO_27";
-		btn.GetComponent<Button>().onClick.AddListener(list.OnButton);
-		Tap("Content/SCENE_HOLE_NO_27");
-		Assert.Equal("SCENE_HOLE_NO_27", G.SceneString);
-		Assert.True(Flg("FLG_TUTORIAL_1") && Flg("FLG_TUTORIAL_4"));
-		Assert.True(Has("item_honey") && Has("item_lighter") && !Has("item_bar"));
-		Assert.True(G.GetArchiveData("file_ghoulian_1"));
-		Host.Step();
-		Assert.Equal("Game", SceneManager.GetActiveScene().name);
-		// StageMainManager.Start: int.Parse("")
-		Assert.True(Threw("FormatException"));
-		Assert.Equal(0, Find("Manager").GetComponent<StageMainManager>().stageNo);
+		foreach (int stage in new[] { 27, 3 })
+		{
+			DebugMenu();
+			Host.Tap(Find("DBG/Scroll/Viewport/Content").transform.GetChild(stage - 1).gameObject);
+			Host.Step();
+			Assert.Equal("Game", SceneManager.GetActiveScene().name);
+			Assert.Equal(stage, StageNo);
+			// only row 27 is in DBGData: its flags and archive file
+			Assert.Equal(stage == 27, Flg("FLG_TUTORIAL_4") && G.GetArchiveData("file_ghoulian_1"));
+		}
 	}
 }

@@ -54,14 +54,26 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void ArchiveListLocksUnownedFilesAndPagesThroughATextFile()
+	public void AnEventGetsAFileThatTheArchiveListsAndPagesThrough()
 	{
+		// a gimmick's Inspector event that gets a file and an item
+		AddEvents(new object[] { new { name = "EVENT_TEST_FILE" } }, new object[] {
+			new { name = "EVENT_TEST_FILE", no = 1, kind = "GET_ITEM", content = "file_memo_1" },
+			new { name = "EVENT_TEST_FILE", no = 2, kind = "GET_ITEM", content = "item_bar" } });
 		Stage(1);
-		GameData.Instance.SetArchiveGet("file_memo_1");
+		var memo = Scene.Make("Memo", Find("EventCanvas").transform).AddComponent<GimmickSofaDropMemoScript>();
+		memo.eventName = "EVENT_TEST_FILE";
+		Host.Step();
+		memo.FinishAnim();
+		Host.Step();
+		Assert.True(GameData.Instance.GetHasItem("item_bar"));
+		Assert.False(Printed("アイテムフラグない"));
 		Tap("UICanvas/Header/Archive");
 		Transform content = Find("UICanvas/ArchivePop/ArchiveList/Content").transform;
 		Assert.Equal(3, content.childCount);
 		Assert.Equal(2, content.Cast<Transform>().Count(t => t.FindChild("Text").GetComponent<Text>().text == "????" && !t.GetComponent<Button>().interactable));
+		Assert.Equal("古いメモ", content.FindChild("file_memo_1/Text").GetComponent<Text>().text);
+		Assert.True(content.FindChild("file_memo_1/New").GetComponent<Image>().enabled);
 
 		Tap("UICanvas/ArchivePop/ArchiveList/Content/file_memo_1");
 		Assert.True(GameData.Instance.ReadFile("file_memo_1"));
@@ -99,12 +111,10 @@ public class PopupTests : GameTest
 	public void SaveButtonShowsForPurchasersAndSavesTheSlot()
 	{
 		Stage(1);
-		var ui = Find("UICanvas").GetComponent<UIManager>();
-		ui.SetSaveBtn();
 		Assert.Null(GameObject.Find("UICanvas/Header/Save"));
 
 		GameData.Instance.IsPurchaseAds = true;
-		ui.SetSaveBtn();
+		Load(define.SceneNameGame, "1");
 		Tap("UICanvas/Header/Save");
 		Tap("UICanvas/SavePop/Yes");
 		Assert.True(GameData.Instance.LoadSlot());

@@ -293,22 +293,26 @@ public class ClosetBathTvTests : GameTest
 	}
 
 	[Fact]
-	public void ClosetNotesBounceAtSevenAndOpenAtTheSetHeights()
+	public void ClosetNotesBounceAtEightAndOpenAtTheDefaultAnswer()
 	{
 		Open(21);
 		var s = Gimmick<GimmickSelectClosetNoteScript>("Notes");
 		s.noteGrp = Make("Grp", s.transform);
-		Buttons(s.noteGrp.transform, "", 6, (i, b) => s.OnTap(b));
-		// the code default 2,3,8,6,5,7 can't be reached (a note tops out at 7): a prefab's answer instead
-		Set(s, "correctList", new List<int> { 2, 3, 7, 6, 5, 7 });
+		GameObject[] notes = Buttons(s.noteGrp.transform, "", 6, (i, b) => s.OnTap(b));
 		Host.Step();
 		Assert.Equal(210f, At("Notes/Grp/4").transform.localPosition.y);
-		int[] taps = { 1, 2, 6, 7, 4, 5 };
-		for (int n = 0; n < 6; n++) On("Notes/Grp/" + (n + 1), taps[n]);
-		Assert.Equal(410f, At("Notes/Grp/4").transform.localPosition.y);
-		Assert.False(Has(Item));
+		// the code's default answer 2,3,8,6,5,7: note 6 goes up to 8, then turns back to 7
+		On("Notes/Grp/6", 7);
+		Assert.Equal(490f, At("Notes/Grp/6").transform.localPosition.y);
 		On("Notes/Grp/6");
+		Assert.Equal(450f, At("Notes/Grp/6").transform.localPosition.y);
+		int[] taps = { 1, 2, 7, 5, 3 };
+		for (int n = 0; n < 5; n++) On("Notes/Grp/" + (n + 1), taps[n]);
+		Assert.False(Has(Item));
+		On("Notes/Grp/5");
+		Assert.Equal(490f, notes[2].transform.localPosition.y);
 		Assert.True(Has(Item));
+		Assert.Null(At("Notes"));
 	}
 
 	// ---- Bathroom, toilet, washer, balcony ----
