@@ -61,12 +61,12 @@ public class PopupTests : GameTest
 			new { name = "EVENT_TEST_FILE", no = 1, kind = "GET_ITEM", content = "file_memo_1" },
 			new { name = "EVENT_TEST_FILE", no = 2, kind = "GET_ITEM", content = "item_bar" } });
 		Stage(1);
-		var memo = Scene.Make("Memo", Find("EventCanvas").transform).AddComponent<GimmickSofaDropMemoScript>();
+		var memo = Make("Memo", null).AddComponent<GimmickSofaDropMemoScript>();
 		memo.eventName = "EVENT_TEST_FILE";
 		Host.Step();
 		memo.FinishAnim();
 		Host.Step();
-		Assert.True(GameData.Instance.GetHasItem("item_bar"));
+		Assert.True(Has("item_bar"));
 		Assert.False(Printed("アイテムフラグない"));
 		Tap("UICanvas/Header/Archive");
 		Transform content = Find("UICanvas/ArchivePop/ArchiveList/Content").transform;
