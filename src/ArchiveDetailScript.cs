@@ -34,7 +34,7 @@ public class ArchiveDetailScript : MonoBehaviour {
 
             PageBtnObj.SetActive(true);
             // For example, "a,\nb,\nc" gives three pages. A comma that is not followed by a
-            // newline still turns paging on, and then there is one page.
+            // newline still turns paging on, and then there is one page, without Prev or Next.
             textArray = text.ToString().Split (new string[] { ",\n" }, System.StringSplitOptions.None);
             maxPage = textArray.Length;
 
@@ -51,10 +51,10 @@ public class ArchiveDetailScript : MonoBehaviour {
 
     private void SetPageBtn(){
 
-        // Page 0 is checked first. With one page, Next is still shown.
+        // Page 0 is checked first. With one page, Next is hidden too.
         if (page == 0) {
             PrevBtnObj.SetActive(false);
-            NextBtnObj.SetActive(true);
+            NextBtnObj.SetActive(maxPage > 1);
         } else if(maxPage == page +1) {
             PrevBtnObj.SetActive(true);
             NextBtnObj.SetActive(false);

@@ -415,10 +415,11 @@ public class GameData : MonoBehaviour
         List<string> keys = new List<string>();
         foreach (KeyValuePair<string, ItemData.Param> param in itemDataDic)
         {
-            // The item's contents field is parsed as a stage number here, and int.Parse throws on
-            // any item whose contents is not an integer. Items with a number below stageNo are
-            // marked as owned. Example: stageNo 4 marks items whose number is 1, 2 or 3.
-            if(stageNo > int.Parse(param.Value.contents))
+            // The item's contents field is read as a stage number here; an item whose contents is
+            // not an integer is skipped. Items with a number below stageNo are marked as owned.
+            // Example: stageNo 4 marks items whose number is 1, 2 or 3.
+            int itemStageNo;
+            if(int.TryParse(param.Value.contents, out itemStageNo) && stageNo > itemStageNo)
             {
                 keys.Add(param.Value.key);
                 Debug.Log("Add item:" + param.Value.key);
@@ -634,11 +635,12 @@ public class GameData : MonoBehaviour
     /// <param name="fileName">File name.</param>
     public void SetArchiveGet(string fileName)
     {
-        // After a successful set, achievement "18" is unlocked only when every archive entry in
-        // the save is true. No save is written here.
+        // After a successful set, which is saved, achievement "18" is unlocked only when every
+        // archive entry in the save is true.
         if (archiveDataDic.ContainsKey(fileName))
         {
             savedata.hasArchiveDic[fileName] = true;
+            dataManager.SaveData(false);
 
             foreach(bool b in savedata.hasArchiveDic.Values)
             {

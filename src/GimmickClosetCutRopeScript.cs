@@ -59,7 +59,7 @@ public class GimmickClosetCutRopeScript : MonoBehaviour
 		else
 		{
 			ret = false;
-			// A mismatch resets _tapCnt but leaves inputOrder as it is.
+			// A mismatch resets _tapCnt; OnTapRope puts the cut ropes back and clears inputOrder.
 			_tapCnt = 0;
 		}
 
@@ -70,7 +70,7 @@ public class GimmickClosetCutRopeScript : MonoBehaviour
 	
 	/// <summary>
 	/// Needs the scissors. The rope's name is its number. Hiding the rope means each one can be cut
-	/// only once.
+	/// only once a try.
 	/// </summary>
 	public void OnTapRope( GameObject obj )
 	{
@@ -100,6 +100,14 @@ public class GimmickClosetCutRopeScript : MonoBehaviour
 				em.StartEvent();
 				Destroy( this.gameObject );
 			}
+		}
+		else
+		{
+			foreach( int no in inputOrder )
+			{
+				obj.transform.parent.FindChild( no.ToString() ).gameObject.SetActive( true );
+			}
+			inputOrder.Clear();
 		}
 	}
 }

@@ -65,6 +65,9 @@ public class GimmickSofaSmallBoxScript : MonoBehaviour {
 		if( JudgeCurrect() ){
 			// ボタンをタップ不能にする
 			_btn1.GetComponent<Button>().enabled = false;
+			_btn2.GetComponent<Button>().enabled = false;
+			_btn3.GetComponent<Button>().enabled = false;
+			_btn4.GetComponent<Button>().enabled = false;
 			// This object is destroyed only when SetEvent accepts the event.
 			if( em.SetEvent( eventName )){
 				em.StartEvent();

@@ -40,8 +40,8 @@ public class GimmickSwipeBathroomMirrorScript : MonoBehaviour {
 		
 		Ray ray = camera.ScreenPointToRay( dragInfo.pos );
 		RaycastHit hit = new RaycastHit();
-		// Any collider under the pointer starts a stroke, not only this object's.
-		if( Physics.Raycast( ray, out hit, Mathf.Infinity )){
+		// Only this object's collider under the pointer starts a stroke.
+		if( Physics.Raycast( ray, out hit, Mathf.Infinity ) && hit.collider.gameObject == gameObject ){
 			beingDragged = true;
 			Debug.Log("drag start "+dragInfo.pos );
 		}

@@ -71,8 +71,8 @@ public class GimmickSwipeFridgeBoxBallScript : MonoBehaviour {
         Ray ray = this.camera.ScreenPointToRay( dragInfo.pos );
         RaycastHit hit;
 
-        // Any collider under the pointer starts the drag, not necessarily this ball.
-        if( Physics.Raycast( ray, out hit, Mathf.Infinity ) ) {
+        // Only this ball's collider under the pointer starts the drag.
+        if( Physics.Raycast( ray, out hit, Mathf.Infinity ) && hit.collider.gameObject == gameObject ) {
             beingDragged = true;
             screenPoint = this.camera.WorldToScreenPoint(transform.position);
             // Keeps the gap between the pointer and the object so it does not jump under the

@@ -38,7 +38,7 @@ public class GimmickSwipeRobotScript : MonoBehaviour {
 	private void OnDraggingStart( DragInfo dragInfo ) {
 		Ray ray = camera.ScreenPointToRay( dragInfo.pos );
 		RaycastHit hit = new RaycastHit();
-		if( Physics.Raycast( ray, out hit, Mathf.Infinity )){
+		if( Physics.Raycast( ray, out hit, Mathf.Infinity ) && hit.collider.gameObject == gameObject ){
 			beingDragged = true;
 			// Keeps the object's screen depth and the grab offset, so the object does not jump to
 			// the pointer.

@@ -41,9 +41,9 @@ public class GimmickSwipeTvNumBoxScript : MonoBehaviour {
         Ray ray = this.camera.ScreenPointToRay( dragInfo.pos );
         RaycastHit hit;
 
-        // Any collider under the pointer starts the drag; unlike the fridge ball, no item is
-        // required.
-        if( Physics.Raycast( ray, out hit, Mathf.Infinity ) ) {
+        // Only this box's collider under the pointer starts the drag; unlike the fridge ball, no
+        // item is required.
+        if( Physics.Raycast( ray, out hit, Mathf.Infinity ) && hit.collider.gameObject == gameObject ) {
             beingDragged = true;
             screenPoint = this.camera.WorldToScreenPoint(transform.position);
             offset = this.transform.position - this.camera.ScreenToWorldPoint( new Vector3( Input.mousePosition.x, Input.mousePosition.y, this.screenPoint.z ) );

@@ -37,7 +37,7 @@ public class GimmickSwipeWasherSpongeScript : MonoBehaviour {
 	private void OnDraggingStart( DragInfo dragInfo ) {
 		Ray ray = camera.ScreenPointToRay( dragInfo.pos );
 		RaycastHit hit = new RaycastHit();
-		if( Physics.Raycast( ray, out hit, Mathf.Infinity )){
+		if( Physics.Raycast( ray, out hit, Mathf.Infinity ) && hit.collider.gameObject == gameObject ){
 			beingDragged = true;
 			screenPoint = camera.WorldToScreenPoint(transform.position);
         	// Keeps the object's screen depth and the grab offset, so the sponge does not jump to

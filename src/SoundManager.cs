@@ -118,7 +118,11 @@ public class SoundManager : MonoBehaviour {
                 roomAudioSource.Play ();
             }
         } else if (roomAudioSource.clip.name != bgmName) {
-            roomAudioSource.clip = audioClips[bgmName];
+            if (string.Empty == bgmName) {
+                roomAudioSource.clip = null;
+            } else if (!bgmName.Equals("stop")) {
+                roomAudioSource.clip = audioClips[bgmName];
+            }
             if (GameData.Instance.IsBGM) {
                 roomAudioSource.Play ();
             }
@@ -221,9 +225,10 @@ public class SoundManager : MonoBehaviour {
     /// フェードアウト
     /// </summary>
     public void FadeOut () {
-        // Stopping all coroutines also cancels a running BGM fade; this fade does not reset
-        // volume, so it continues from the last level.
+        // Stopping all coroutines also cancels a running BGM fade; like BGMFadeOut, this fade
+        // starts from 100 again.
         StopAllCoroutines ();
+        volume = 100;
         StartCoroutine ("Fadeout");
     }
 

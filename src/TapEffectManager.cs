@@ -12,7 +12,7 @@ public class TapEffectManager : MonoBehaviour
         {
             // スクリーン座標からワールド座標へ
             // カメラからプレーンの距離で調整
-            Vector3 mousePosToWorldSpace = _camera.ScreenToWorldPoint(Input.mousePosition + _camera.transform.forward * 10f);
+            Vector3 mousePosToWorldSpace = _camera.ScreenToWorldPoint(Input.mousePosition + Vector3.forward * 10f);
 
             tapEffect.transform.position = mousePosToWorldSpace;
             // Emits on release of the primary button only; each tap adds 100 particles.

@@ -72,6 +72,8 @@ public class TimerManager : MonoBehaviour
     {
         // データが残ってたら計算する
         second = (float)(System.DateTime.Now - GameData.Instance.ADsTime).TotalSeconds;
+        // Update counts on from the saved time.
+        start_time = Time.time - second;
         
         if (RECOVERY_TIME < second) {
             GameData.Instance.IsDisplayAds = true;

@@ -130,6 +130,11 @@ public class UIManager : MonoBehaviour {
                 return false;
             }
         }
+        else if( BtnBackSelect == btnName ){
+            if( null != OpenPopup && OpenPopup.name.Equals (BtnBackSelect)){
+                return false;
+            }
+        }
 
         // Any other open popup is destroyed, so at most one header popup exists at a time.
         if (null != OpenPopup) {

@@ -134,4 +134,16 @@ public class EventManagerTests : GameTest
 		Assert.True(Em.SetEvent("TEXT_T"));
 		Assert.True(GameObject.Find("SpecialCanvas/EventText") != null);
 	}
+
+	[Fact]
+	public void ARoomBgmRowWithNoNameSilencesThePlayingRoomMusic()
+	{
+		AddEvents(new object[0], new object[] { Row("EVENT_QUIET", 1, "START_ROOM_BGM", "") });
+		Stage(1);
+		AudioSource room = Find("SoundManager/roomAudioSource").GetComponent<AudioSource>();
+		Assert.True(room.isPlaying);
+		Memo("EVENT_QUIET").FinishAnim();
+		Assert.False(room.isPlaying);
+		Assert.Null(room.clip);
+	}
 }

@@ -46,6 +46,16 @@ public class FlowTests : GameTest
 	}
 
 	[Fact]
+	public void StageStartGivesTheEarlierStagesItemsAndSkipsAnItemWithoutAStage()
+	{
+		AddRows("ItemData", new { key = "item_test_note", contents = "古い紙切れ。", name = "紙切れ" });
+		Boot();
+		Load(define.SceneNameGame, "4");
+		Assert.True(Has("item_sponge"));
+		Assert.False(Has("item_driver") || Has("item_test_note"));
+	}
+
+	[Fact]
 	public void ClearedStageOpensTheNextAndBackFromFifteenOpensPageTwo()
 	{
 		Boot();

@@ -72,11 +72,17 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected void AddEvents(object[] names, object[] rows)
 	{
+		AddRows("EventNameData", names);
+		AddRows("EventData", rows);
+	}
+
+	/// <summary>Adds rows to this test's own copy of a table (Xml/Data/table). Call before Boot.</summary>
+	protected void AddRows(string table, params object[] rows)
+	{
 		string root = Path.Combine(Dir, "Resources");
 		Directory.CreateDirectory(Path.Combine(root, "Xml", "Data"));
-		Append(root, "EventNameData", names);
-		Append(root, "EventData", rows);
-		Resources.Roots.Insert(0, root);
+		Append(root, table, rows);
+		if (!Resources.Roots.Contains(root)) Resources.Roots.Insert(0, root);
 		Resources.ClearCache();
 	}
 
@@ -109,6 +115,14 @@ public abstract class GameTest : IDisposable
 	protected static void Drag(Vector3 from, Vector3 to) { Scene.Drag(from, to); }
 
 	protected static Vector3 V(float x, float y) { return new Vector3(x, y, 0); }
+
+	/// <summary>Another object's 200 by 200 collider at that point, where a drag that starts is not the gimmick's.</summary>
+	protected static void OtherCollider(Vector3 at)
+	{
+		GameObject other = Make("Other", null, typeof(BoxCollider));
+		other.GetComponent<BoxCollider>().size = new Vector3(200, 200, 1);
+		other.transform.localPosition = at;
+	}
 
 	/// <summary>Sets a serialized field, as the Inspector does.</summary>
 	protected static void Set(Component c, string field, object value) { Scene.Set(c, field, value); }

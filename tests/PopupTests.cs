@@ -88,6 +88,20 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
+	public void AFileWithACommaButNoPageBreakIsOnePageWithoutNext()
+	{
+		AddRows("ArchiveData", new { key = "file_test_1", title = "メモ", contents = "赤, 青, 黄", format = "TEXT" });
+		Stage(1);
+		GameData.Instance.SetArchiveGet("file_test_1");
+		Tap("UICanvas/Header/Archive");
+		Tap("UICanvas/ArchivePop/ArchiveList/Content/file_test_1");
+		Assert.Equal("赤, 青, 黄", Find("UICanvas/ArchivePop/ArchiveTextDetail(Clone)/Text").GetComponent<Text>().text);
+		Assert.Equal("1/1", Find("UICanvas/ArchivePop/ArchiveTextDetail(Clone)/PageBtn/PageNum").GetComponent<Text>().text);
+		Assert.Null(GameObject.Find("UICanvas/ArchivePop/ArchiveTextDetail(Clone)/PageBtn/NextBtn"));
+		Assert.Null(GameObject.Find("UICanvas/ArchivePop/ArchiveTextDetail(Clone)/PageBtn/PrevBtn"));
+	}
+
+	[Fact]
 	public void ItemsShowInTheFooterAndPopupAndTheSelectedOneIsMarked()
 	{
 		Stage(10);

@@ -212,7 +212,7 @@ public class ClosetBathTvTests : GameTest
 	}
 
 	[Fact]
-	public void ClosetCutRopeNeedsScissorsAndCutsInOrder()
+	public void ClosetCutRopeNeedsScissorsAndCutsInOrderAndAWrongOrderPutsTheRopesBack()
 	{
 		Open(22);
 		var s = Gimmick<GimmickClosetCutRopeScript>("Ropes");
@@ -221,6 +221,9 @@ public class ClosetBathTvTests : GameTest
 		On("Ropes/2");
 		Assert.NotNull(At("Ropes/2"));
 		Hold("item_scissors");
+		Seq("Ropes/", "1 2 3");
+		Assert.False(Has(Item));
+		Assert.True(At("Ropes/1") != null && At("Ropes/2") != null && At("Ropes/3") != null);
 		Seq("Ropes/", "2 3");
 		Assert.Null(At("Ropes/2"));
 		Assert.False(Has(Item));
@@ -402,6 +405,8 @@ public class ClosetBathTvTests : GameTest
 		Assert.Equal(0.7f, stain.color.a, 3);
 		Assert.True(Printed("[sound] 146"));
 		Drag(V(500, 500), V(580, 500));
+		OtherCollider(V(300, 0));
+		Drag(V(300, 0), V(380, 0));
 		Assert.Equal(0.7f, stain.color.a, 3);
 	}
 
@@ -436,6 +441,9 @@ public class ClosetBathTvTests : GameTest
 	{
 		Open(33);
 		Transform paper = Gimmick<GimmickSwipeToiletPaperScript>("Paper", null, true).transform;
+		OtherCollider(V(300, 0));
+		Drag(V(300, 0), V(300, -600));
+		Assert.Equal(0f, paper.localPosition.y);
 		Drag(V(0, 0), V(0, 300));
 		Assert.Equal(0f, paper.localPosition.y);
 		Drag(V(0, 0), V(0, -600));
@@ -466,6 +474,9 @@ public class ClosetBathTvTests : GameTest
 		GameObject washer = Make("Washer", null);
 		Transform sponge = Gimmick<GimmickSwipeWasherSpongeScript>("Sponge", washer.transform, true).transform;
 		Button pickup = Button("EVENT_STAGE_31_TAP_SPONGE", washer.transform, () => { }).GetComponent<Button>();
+		OtherCollider(V(0, 300));
+		Drag(V(0, 300), V(-200, 300));
+		Assert.Equal(0f, sponge.localPosition.x);
 		Drag(V(0, 0), V(200, 0));
 		Assert.Equal(0f, sponge.localPosition.x);
 		Assert.False(pickup.enabled);
@@ -592,6 +603,9 @@ public class ClosetBathTvTests : GameTest
 	{
 		Open(25);
 		Transform box = Gimmick<GimmickSwipeTvNumBoxScript>("NumBox", null, true).transform;
+		OtherCollider(V(0, 300));
+		Drag(V(0, 300), V(-400, 300));
+		Assert.Equal(0f, box.localPosition.x);
 		Drag(V(0, 0), V(300, 0));
 		Assert.Equal(0f, box.localPosition.x);
 		Drag(V(0, 0), V(-400, 0));

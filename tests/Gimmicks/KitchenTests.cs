@@ -467,6 +467,9 @@ public class KitchenTests : GameTest
 		Drag(V(100, -200), V(420, -200)); // no magnet selected
 		Assert.Equal(100f, ball.transform.localPosition.x);
 		Hold("item_magnet");
+		OtherCollider(V(100, 200));
+		Drag(V(100, 200), V(420, 200));
+		Assert.Equal(100f, ball.transform.localPosition.x);
 		ball.OnDown(); // the EventTrigger's pointer down
 		Assert.Equal(-120f, ball.transform.localPosition.y);
 		Drag(V(100, -200), V(250, -200));

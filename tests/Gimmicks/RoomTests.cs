@@ -628,6 +628,9 @@ public class RoomTests : GameTest
 
 		Drag(V(0, 0), V(0, 200)); // above its start: the drag ends, the robot stays
 		Assert.Equal(0f, robot.transform.localPosition.y);
+		OtherCollider(V(300, 0));
+		Drag(V(300, 0), V(300, -400));
+		Assert.Equal(0f, robot.transform.localPosition.y);
 		Drag(V(0, 0), V(0, -400));
 		Assert.InRange(robot.transform.localPosition.y, -360f, -321f);
 	}
