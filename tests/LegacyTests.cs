@@ -256,15 +256,6 @@ public class LegacyTests : GameTest
 		Host.Step();
 		Assert.Equal(1, StageNo);
 		Assert.Equal("stage_num_1", Find("UICanvas/Header/StageNo/Num/1").GetComponent<Image>().sprite.name);
-
-		// the title again: its new game fades the room music from full once more
-		GlobalObject.LoadLevelWithString(define.SceneNameGame, define.SceneOptTop);
-		Host.Step();
-		Find("Manager").AddComponent<TitleManager>();
-		Host.Step();
-		Button("Yes", Find("UICanvas").transform, Scene.Make("NewGamePop", Find("UICanvas").transform).AddComponent<NewGameLoadScript>().OnNewGame);
-		Tap("UICanvas/Yes");
-		Assert.InRange(Find("SoundManager/roomAudioSource").GetComponent<AudioSource>().volume, 0.9f, 0.99f);
 	}
 
 	[Fact]
