@@ -35,7 +35,7 @@ public class ArchiveDetailScript : MonoBehaviour {
             PageBtnObj.SetActive(true);
             // For example, "a,\nb,\nc" gives three pages. A comma that is not followed by a
             // newline still turns paging on, and then there is one page, without Prev or Next.
-            textArray = text.ToString().Split (new string[] { ",\n" }, System.StringSplitOptions.None);
+            textArray = text.Split (new string[] { ",\n" }, System.StringSplitOptions.None);
             maxPage = textArray.Length;
 
             PageBtnObj.GetComponentInChildren<Text>().text = (page+1).ToString() +"/"+ maxPage.ToString() ;

@@ -61,7 +61,7 @@ public class DBGScript : MonoBehaviour
         }
 
         // With a count of 3, stage "3" is set to 0; StageUp would set stage "4" to 1.
-        GameData.Instance.SetClearStage((GameData.Instance.GetClearStageCount()).ToString(), 0);
+        GameData.Instance.SetClearStage(GameData.Instance.GetClearStageCount().ToString(), 0);
 
         InitStage();
     }

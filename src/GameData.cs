@@ -1030,7 +1030,7 @@ public class GameData : MonoBehaviour
 
             // The server is told about the paid balance only when the paid amount actually
             // changes. A cost covered by free currency alone makes no call.
-            Client.GetInstance().SetMagatamaCount(savedata.payMagatama.ToString(), new Client.Receiver(SetMagatamaCountSuccess));
+            Client.GetInstance().SetMagatamaCount(savedata.payMagatama.ToString(), SetMagatamaCountSuccess);
         }
         dataManager.SaveData(false);
 
@@ -1144,13 +1144,13 @@ public class GameData : MonoBehaviour
     /// <summary>
     /// This setter, unlike IsPurchaseAds, does not write the save.
     /// </summary>
-    public Boolean IsDisplayAds
+    public bool IsDisplayAds
     {
         get { return savedata.isDisplayAds; }
         set { savedata.isDisplayAds = value; }
     }
 
-    public Boolean IsPurchaseAds
+    public bool IsPurchaseAds
     {
         get { return savedata.isPurchaseAds; }
         set
@@ -1188,7 +1188,7 @@ public class GameData : MonoBehaviour
     {
         if (savedata.pictureDic.ContainsKey(no))
         {
-            savedata.pictureDic[no.ToString()] = picture;
+            savedata.pictureDic[no] = picture;
 			dataManager.SaveData(false);
         }
     }

@@ -48,7 +48,7 @@ public class GimmickClosetBagScript : MonoBehaviour
 		int cnt = 0;
 		foreach( int no in inputOrder )
 		{
-			if( no == (int)correctList[i] )
+			if( no == correctList[i] )
 			{
 				cnt++;
 			}
@@ -80,7 +80,7 @@ public class GimmickClosetBagScript : MonoBehaviour
 		int cnt = 0;
 		foreach( int no in inputOrder )
 		{
-			if( no == (int)correctList2[i] )
+			if( no == correctList2[i] )
 			{
 				cnt++;
 			}

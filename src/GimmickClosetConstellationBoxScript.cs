@@ -32,7 +32,7 @@ public class GimmickClosetConstellationBoxScript : MonoBehaviour
 		int cnt = 0;
 		foreach( int no in inputOrder )
 		{
-			if( no == (int)correctList[i] )
+			if( no == correctList[i] )
 			{
 				cnt++;
 			}

@@ -44,7 +44,7 @@ public class GimmickClosetCutRopeScript : MonoBehaviour
 		int cnt = 0;
 		foreach( int no in inputOrder )
 		{
-			if( no == (int)correctList[i] )
+			if( no == correctList[i] )
 			{
 				cnt++;
 			}

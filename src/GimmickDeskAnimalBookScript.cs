@@ -36,7 +36,7 @@ public class GimmickDeskAnimalBookScript : MonoBehaviour
 		int cnt = 0;
 		foreach( int no in inputOrder )
 		{
-			if( no == (int)correctList[i] )
+			if( no == correctList[i] )
 			{
 				cnt++;
 			}

@@ -30,7 +30,7 @@ public class GimmickDeskCardgameBoxScript : MonoBehaviour
 		int cnt = 0;
 		foreach( int no in inputOrder )
 		{
-			if( no == (int)correctList[i] )
+			if( no == correctList[i] )
 			{
 				cnt++;
 			}
@@ -69,8 +69,6 @@ public class GimmickDeskCardgameBoxScript : MonoBehaviour
 		}
 		
 		inputOrder[no] = calcInt;
-
-		string str = calcInt.ToString();
 
 		GameObject tObj =_kigouGrp.transform.FindChild( obj.name ).gameObject;
 		// The sprite suffix is the value, for example "desk_drawer_book_hako_04_3".

@@ -69,10 +69,9 @@ public class GimmickDeskWindowAntennaNicoNicoScript : MonoBehaviour {
 
 		SoundManager.Instance.PlaySE(define.SoundNeji, 1.0f);
 
-		int st = 1;
         // Each slot only ever becomes 1, so the puzzle clears once every slot whose correct value
         // is 1 has been tapped.
-        inputOrder[num] = st;
+        inputOrder[num] = 1;
 
 		// テクスチャを変更・クリック停止・サイズを戻す
 		SetAtlasSprite.SetSprite(obj, "Event/WindowAtlas_2", "window_antenna_ana", false);

@@ -59,7 +59,7 @@ public class GimmickSofaSmallBoxScript : MonoBehaviour {
 		string dispNum = string.Format("{0}",setNum);
 		// Buttons are named BTN_1 to BTN_4, for tap index 0 to 3. Each needs a child named "Text".
 		GameObject btnObj =  transform.FindChild("BTN_"+(order+1)).gameObject;
-		btnObj.transform.FindChild("Text").gameObject.GetComponent<UnityEngine.UI.Text>().text = dispNum;
+		btnObj.transform.FindChild("Text").gameObject.GetComponent<Text>().text = dispNum;
 
 		// 正解判定
 		if( JudgeCurrect() ){

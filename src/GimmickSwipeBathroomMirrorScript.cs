@@ -57,8 +57,8 @@ public class GimmickSwipeBathroomMirrorScript : MonoBehaviour {
 		if( beingDragged ){ 
 			// Each stroke lowers alpha by 0.15 and resets the tint to white. From 1.0, six strokes
 			// leave 0.1 and the seventh goes below zero.
-			float setAlpha =((UnityEngine.UI.Image)_stainObj.GetComponent<UnityEngine.UI.Image>()).color.a;
-			((UnityEngine.UI.Image)_stainObj.GetComponent<UnityEngine.UI.Image>()).color = new Color(1f,1f,1f,setAlpha -0.15f);
+			float setAlpha = _stainObj.GetComponent<UnityEngine.UI.Image>().color.a;
+			_stainObj.GetComponent<UnityEngine.UI.Image>().color = new Color(1f,1f,1f,setAlpha -0.15f);
 			SoundManager.Instance.PlaySE( define.SoundSponge, 1.0f);
 		}
 		// Cleared on every drag end, so a stroke is counted once.

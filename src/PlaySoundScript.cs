@@ -6,8 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class PlaySoundScript : MonoBehaviour
 {
-	public PlaySoundScript(){}
-
 	/// <summary>
 	/// 効果音の再生
 	/// </summary>

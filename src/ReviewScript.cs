@@ -74,9 +74,7 @@ public class ReviewScript : MonoBehaviour
             return;
         } else if (4 <= this._rScore) {
             // 4以上はストアへ
-            string url = string.Empty;
-            // Scores of 4 or more go to the store page.
-            url = "market://details?id=example.app.TheHole2";
+            string url = "market://details?id=example.app.TheHole2";
             Application.OpenURL(url);
             Debug.Log("url:" + url);
 
