@@ -16,7 +16,7 @@ public class DBGScript : MonoBehaviour
 
 	void Start()
 	{
-        if (SceneManager.GetActiveScene().name.Equals("Top"))
+        if (SceneManager.GetActiveScene().name.Equals(define.SceneNameTop))
         {
             InitStage();
         }
@@ -73,7 +73,7 @@ public class DBGScript : MonoBehaviour
             return;
         }
 
-        GameData.Instance.SetClearStage((GameData.Instance.GetClearStageCount() + 1).ToString(), 1);
+        GameData.Instance.SetClearStage((GameData.Instance.GetClearStageCount() + 1).ToString(), define.ClearTypeNormal);
 
         InitStage();
     }
@@ -83,7 +83,7 @@ public class DBGScript : MonoBehaviour
         // write.
         for (int i = 1; i <= define.MaxStageCount; i++ )
         {
-            GameData.Instance.SetClearStage(i.ToString(), 2);
+            GameData.Instance.SetClearStage(i.ToString(), define.ClearTypeBest);
         }
     }
     // DEBUG

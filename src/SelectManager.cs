@@ -202,11 +202,11 @@ public class SelectManager : MonoBehaviour
 						if (null != obj.transform.FindChild ("Normal")) {
 								obj.transform.FindChild ("Normal").gameObject.SetActive (true);
 						}
-				} else if (2 == GameData.Instance.GetClearStageByNo (sNo.ToString ())) {
+				} else if (define.ClearTypeBest == GameData.Instance.GetClearStageByNo (sNo.ToString ())) {
 						if (null != obj.transform.FindChild ("Best")) {
 								obj.transform.FindChild ("Best").gameObject.SetActive (true);
 						}
-				} else if (1 == GameData.Instance.GetClearStageByNo (sNo.ToString ())) {
+				} else if (define.ClearTypeNormal == GameData.Instance.GetClearStageByNo (sNo.ToString ())) {
 						if (null != obj.transform.FindChild ("Normal")) {
 								obj.transform.FindChild ("Normal").gameObject.SetActive (true);
 						}

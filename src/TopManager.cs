@@ -24,7 +24,7 @@ public class TopManager : MonoBehaviour {
 		private int _tapCnt;
 
 		void Start () {
-			SoundManager.Instance.PlayRoomBGM ("1", 1);
+			SoundManager.Instance.PlayRoomBGM (define.SoundTopBGM, 1);
 			// Analytics is sent a second after start, so the "GAv3" object has to exist by then or
 			// Find returns null.
 			Observable.Timer (TimeSpan.FromSeconds (1)).Subscribe (_ => {
@@ -52,7 +52,7 @@ public class TopManager : MonoBehaviour {
 		}
 
 		public void OnPortal(){
-			Application.OpenURL("http://portal.example/portal/public/index/?ctg=3&from=hole2");
+			Application.OpenURL(define.PORTAL_URL);
 		}
 
 		public void OnTap(){
@@ -80,10 +80,10 @@ public class TopManager : MonoBehaviour {
 			if (define.MaxStageCount == cnt) {
 				_medals.transform.FindChild("3").gameObject.SetActive (true);
 
-				if( define.MaxStageCount == GameData.Instance.GetClearStageCount(1)){
+				if( define.MaxStageCount == GameData.Instance.GetClearStageCount(define.ClearTypeNormal)){
 					_medals.transform.FindChild("2").gameObject.SetActive (true);
 				}
-				if( define.MaxStageCount == GameData.Instance.GetClearStageCount(2)){
+				if( define.MaxStageCount == GameData.Instance.GetClearStageCount(define.ClearTypeBest)){
 					_medals.transform.FindChild("1").gameObject.SetActive (true);
 				}
 			}
