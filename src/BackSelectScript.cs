@@ -57,11 +57,11 @@ public class BackSelectScript : MonoBehaviour {
     public void OnYes(){
         SoundManager.Instance.PlaySE(define.SoundOpenMenu, 1);
         
-        GameObject bomImage = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT"), Vector3.zero, Quaternion.identity) as GameObject ;
-        bomImage.name = "FADE_OUT";
+        GameObject fadeOutPrefab = Instantiate(Resources.Load<GameObject>("Prefabs/Common/PREFAB_FADE_OUT"), Vector3.zero, Quaternion.identity) as GameObject ;
+        fadeOutPrefab.name = "FADE_OUT";
 
         // 親をUICanvasに
-        bomImage.transform.SetParent(GameObject.Find("UICanvas").transform, false);
+        fadeOutPrefab.transform.SetParent(GameObject.Find("UICanvas").transform, false);
 
         // Picks the select-screen page from the stage number, ten stages per page. For example,
         // stage 15 gives page 2. Stages above 40 keep page 1.

@@ -558,15 +558,15 @@ public class GameData : MonoBehaviour
         //絵のナンバーの初期化
         PictureTouchCount = 0;
         SculptureTouchCount = 0;
-        List<string> keys = new List<string>(savedata.pictureDic.Keys);
-        foreach (string key in keys)
+        List<string> pictureKeys = new List<string>(savedata.pictureDic.Keys);
+        foreach (string key in pictureKeys)
         {
             savedata.pictureDic[key] = string.Empty;
         }
 
         //アーカイブ読んだよフラグ
-        List<string> keys2 = new List<string>(savedata.readFileDic.Keys);
-        foreach (string key in keys2)
+        List<string> readFileKeys = new List<string>(savedata.readFileDic.Keys);
+        foreach (string key in readFileKeys)
         {
             savedata.readFileDic[key] = false;
         }
@@ -860,15 +860,15 @@ public class GameData : MonoBehaviour
         return result;
     }
     /// <summary>
-    /// Counts stages whose value equals c and also every stage with value 3, so value 3 counts for
-    /// any c.
+    /// Counts stages whose value equals clearType and also every stage with value 3, so value 3
+    /// counts for any clearType.
     /// </summary>
-    public int GetClearStageCount(int c)
+    public int GetClearStageCount(int clearType)
     {
         int result = 0;
         foreach (KeyValuePair<string, int> param in savedata.clearStageDic)
         {
-            if (c == param.Value || param.Value == 3)
+            if (clearType == param.Value || param.Value == 3)
                 result += 1;
         }
         return result;

@@ -86,12 +86,12 @@ public class GimmickDeskPcInputKigouScript : MonoBehaviour
 		// 1-based gauge number.
 		int _no = int.Parse(tObj.name.Substring( 4 ) );
 
-		GameObject selectBookImgGrp = transform.FindChild( "Screen/Gauge_" + _no.ToString() ).gameObject;
+		GameObject selectGaugeImgGrp = transform.FindChild( "Screen/Gauge_" + _no.ToString() ).gameObject;
 
 		SoundManager.Instance.PlaySE( define.SoundGauge, 1.0f );
 		
 		// All segments are hidden, then the first targetIdx are shown again.
-		foreach( Transform childTransform in selectBookImgGrp.transform )
+		foreach( Transform childTransform in selectGaugeImgGrp.transform )
 		{
 			childTransform.gameObject.SetActive( false );
 		}
@@ -126,7 +126,7 @@ public class GimmickDeskPcInputKigouScript : MonoBehaviour
 		}
 
 		int j = 0;
-		foreach( Transform childTransform in selectBookImgGrp.transform )
+		foreach( Transform childTransform in selectGaugeImgGrp.transform )
 		{
 			if( targetIdx == j )
 			{

@@ -85,10 +85,8 @@ public class GimmickKitchenEntranceKnobScript : MonoBehaviour {
 				}
 				inputOrder[order] = num;
 
-				string uv = num.ToString();
-
-				GameObject obj = transform.FindChild("Group/BTN_" + (order + 1).ToString() + "/Num").gameObject;
-				SetAtlasSprite.SetSprite(obj, "Event/KitchenAtlas_4", "kitchen_enter_close_dial_1_center_" + uv, false);
+				GameObject numObj1 = transform.FindChild("Group/BTN_" + (order + 1).ToString() + "/Num").gameObject;
+				SetAtlasSprite.SetSprite(numObj1, "Event/KitchenAtlas_4", "kitchen_enter_close_dial_1_center_" + num, false);
 				break;
 			case 1:
 
@@ -99,8 +97,8 @@ public class GimmickKitchenEntranceKnobScript : MonoBehaviour {
 				}
 				inputOrder[order] = num;
 
-				GameObject obj2 = transform.FindChild("Group/BTN_" + (order + 1).ToString() + "/Num").gameObject;
-				SetAtlasSprite.SetSprite(obj2, "Event/KitchenAtlas_4", "kitchen_enter_close_dial_2_center_" + num, false);
+				GameObject numObj2 = transform.FindChild("Group/BTN_" + (order + 1).ToString() + "/Num").gameObject;
+				SetAtlasSprite.SetSprite(numObj2, "Event/KitchenAtlas_4", "kitchen_enter_close_dial_2_center_" + num, false);
 				break;
 			case 2:
 				if (inputOrder[order] == 9) {
@@ -110,8 +108,8 @@ public class GimmickKitchenEntranceKnobScript : MonoBehaviour {
 				}
 				inputOrder[order] = num;
 
-				GameObject obj3 = transform.FindChild("Group/BTN_" + (order + 1).ToString() + "/Num").gameObject;
-				SetAtlasSprite.SetSprite(obj3, "Event/KitchenAtlas_4", "kitchen_enter_close_dial_3_center_" + num, false);
+				GameObject numObj3 = transform.FindChild("Group/BTN_" + (order + 1).ToString() + "/Num").gameObject;
+				SetAtlasSprite.SetSprite(numObj3, "Event/KitchenAtlas_4", "kitchen_enter_close_dial_3_center_" + num, false);
 				break;
 			case 3:
 
@@ -122,10 +120,10 @@ public class GimmickKitchenEntranceKnobScript : MonoBehaviour {
 				}
 				inputOrder[order] = num;
 
-				GameObject obj4 = transform.FindChild("Group/BTN_" + (order + 1).ToString() + "/Num").gameObject;
+				GameObject numObj4 = transform.FindChild("Group/BTN_" + (order + 1).ToString() + "/Num").gameObject;
 				// The lookup is offset by one because colorMap is keyed "1".."10" while dial
 				// values are 0..9.
-				obj4.GetComponent<Image>().color = colorMap[(num + 1).ToString()];
+				numObj4.GetComponent<Image>().color = colorMap[(num + 1).ToString()];
 				break;
 		}
 

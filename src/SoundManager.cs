@@ -73,10 +73,10 @@ public class SoundManager : MonoBehaviour {
         }
         // オーディオクリップの登録
         audioClips = new Dictionary<string, AudioClip>();
-        Object[] actions = Resources.LoadAll("Audio");
+        Object[] loadedClips = Resources.LoadAll("Audio");
         // Loaded assets are cast to AudioClip in the foreach, so a non-audio asset under
         // Resources/Audio would throw.
-        foreach (AudioClip ac in actions) {
+        foreach (AudioClip ac in loadedClips) {
             audioClips[ac.name] = ac;
         }
     }

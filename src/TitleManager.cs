@@ -126,11 +126,11 @@ public class TitleManager : MonoBehaviour
         if (!GameData.Instance.LoadSlot ()) {
 			
             // ポップ表示
-            GameObject _tutorialPrefab = Instantiate (Resources.Load<GameObject> ("Prefabs/Title/SaveLoadErrorPop"),
+            GameObject errorPopPrefab = Instantiate (Resources.Load<GameObject> ("Prefabs/Title/SaveLoadErrorPop"),
                                                       Vector3.zero,
                                                       Quaternion.identity) as GameObject;
-            _tutorialPrefab.name = "SaveLoadErrorPop";
-            _tutorialPrefab.transform.SetParent (GameObject.Find ("UICanvas").transform, false);
+            errorPopPrefab.name = "SaveLoadErrorPop";
+            errorPopPrefab.transform.SetParent (GameObject.Find ("UICanvas").transform, false);
         } else {
             GameObject.Find ("UICanvas/TitlePrefab").GetComponent<TitleScript> ().OnGameStart ();
             GetComponent<EventManager> ().SetBackgroundView ();

@@ -235,14 +235,14 @@ public class UIManager : MonoBehaviour {
             // Records the item that was selected when the popup opened.
             usedItem = GameData.Instance.SetItem;
 						// メニュー表示
-						var test = Instantiate(Resources.Load<GameObject>("Prefabs/UI/ItemPop"),Vector3.zero,Quaternion.identity)as GameObject;
-						test.transform.SetParent(this.transform,false);
+						var itemPop = Instantiate(Resources.Load<GameObject>("Prefabs/UI/ItemPop"),Vector3.zero,Quaternion.identity)as GameObject;
+						itemPop.transform.SetParent(this.transform,false);
 				
-						test.name = BtnItem;
+						itemPop.name = BtnItem;
 				
-						test.transform.SetSiblingIndex(displayIndex);
+						itemPop.transform.SetSiblingIndex(displayIndex);
 
-						OpenPopup = test;
+						OpenPopup = itemPop;
 				}
 
 	}
@@ -261,14 +261,14 @@ public class UIManager : MonoBehaviour {
 				ClosePopup ();
 		} else {
 						// 収集表示
-						var test = Instantiate(Resources.Load<GameObject>("Prefabs/UI/ArchivePop"),Vector3.zero,Quaternion.identity)as GameObject;
-						test.transform.SetParent(this.transform,false);
+						var archivePop = Instantiate(Resources.Load<GameObject>("Prefabs/UI/ArchivePop"),Vector3.zero,Quaternion.identity)as GameObject;
+						archivePop.transform.SetParent(this.transform,false);
 				
-						test.name = BtnArchive;
+						archivePop.name = BtnArchive;
 				
-						test.transform.SetSiblingIndex(displayIndex);
+						archivePop.transform.SetSiblingIndex(displayIndex);
 
-						OpenPopup = test;
+						OpenPopup = archivePop;
 				}
 
 	}
@@ -290,12 +290,12 @@ public class UIManager : MonoBehaviour {
             ClosePopup ();
         } else {
             // コンフィグ
-            var test = Instantiate(Resources.Load<GameObject>("Prefabs/UI/ConfigPop"),Vector3.zero,Quaternion.identity)as GameObject;
-            test.transform.SetParent(this.transform,false);
+            var configPop = Instantiate(Resources.Load<GameObject>("Prefabs/UI/ConfigPop"),Vector3.zero,Quaternion.identity)as GameObject;
+            configPop.transform.SetParent(this.transform,false);
             
-            test.name = BtnConfig;
+            configPop.name = BtnConfig;
 
-            OpenPopup = test;
+            OpenPopup = configPop;
         }  
 
     }
@@ -316,12 +316,12 @@ public class UIManager : MonoBehaviour {
 
         } else {
             // バックステージ
-            var test = Instantiate(Resources.Load<GameObject>("Prefabs/UI/BackSelectPop"),Vector3.zero,Quaternion.identity)as GameObject;
-            test.transform.SetParent(this.transform,false);
+            var backSelectPop = Instantiate(Resources.Load<GameObject>("Prefabs/UI/BackSelectPop"),Vector3.zero,Quaternion.identity)as GameObject;
+            backSelectPop.transform.SetParent(this.transform,false);
             
-            test.name = BtnBackSelect;
+            backSelectPop.name = BtnBackSelect;
             
-            OpenPopup = test;
+            OpenPopup = backSelectPop;
         }  
         
     }
