@@ -8,9 +8,9 @@ public class Basics : MonoBehaviour
 
     void Start()
     {
-        // The target is an offset from the cube's start, and -1 loops yoyo it forever.
         DOTween.Init(false, true, LogBehaviour.ErrorsOnly);
 
+        // The target is an offset from the cube's start, and -1 loops yoyo it forever.
         cubeA.DOMove(new Vector3(-2, 2, 0), 1).SetRelative().SetLoops(-1, LoopType.Yoyo);
 
         // You can also do it with an anonymous method and writing everything in a single line

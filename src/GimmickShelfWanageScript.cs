@@ -138,7 +138,7 @@ public class GimmickShelfWanageScript : MonoBehaviour {
 
             // Rings are named by position from 1, so the ring whose name equals the number of
             // entries so far is coloured; e.g. the second tap colours ring "2".
-            if( int.Parse(go.gameObject.name) == this. inputOrder.Count) {
+            if( int.Parse(go.gameObject.name) == this.inputOrder.Count) {
                 go.gameObject.GetComponent<Image>().enabled = true;
 
                 Color c = this.colorMap[obj.name];

@@ -81,7 +81,7 @@ public class MovingGameScript : MonoBehaviour
 		foreach (int n in charaDic.Keys) {
 			// Expects children "Main/1/Chara" to "Main/7/Chara".
 			GameObject chara = transform.FindChild("Main/" + n.ToString() + "/Chara").gameObject;
-if (CharaA == charaDic[n]) {
+			if (CharaA == charaDic[n]) {
 				chara.GetComponent<Image>().enabled = true;
                 SetAtlasSprite.SetSprite(chara, "Event/ExhibitionIIAtlas2", "exhibition_two_game_03", false);
 			} else if (CharaB == charaDic[n]) {
